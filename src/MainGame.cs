@@ -56,6 +56,8 @@ public class MainGame : MonoBehaviour {
     public GameObject popup;
 
     public GameObject tapToShoot;
+
+    public GameObject quitDialog;
     private GoogleMobileAds.Api.BannerView bannerView;
 
     private void RequestBanner()
@@ -312,6 +314,10 @@ public class MainGame : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+        // Back (Escape on Android) opens the quit dialog when no dialog is showing; QuitBtn closes it.
+        if (Input.GetKeyDown(KeyCode.Escape) && GameObject.FindGameObjectsWithTag("dialog").Length == 0)
+            Instantiate(quitDialog);
+
 		if (isStart) {
             _enemy.transform.position += new Vector3(0, 10 * Time.deltaTime, 0);
 			// On arrival the defenders are spawned around the monster's current position, then one

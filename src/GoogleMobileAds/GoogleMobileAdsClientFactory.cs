@@ -2,8 +2,6 @@ namespace GoogleMobileAds
 {
     using UnityEngine;
 
-    using Android = GoogleMobileAds.Android;
-    using Common = GoogleMobileAds.Common;
 
     /// <summary>
     /// Both factory methods always build Android clients, and each call makes a new client bound to
