@@ -74,7 +74,7 @@ public class Scene
 
 	static GameObject Weapon(string name, WEAPON_TYPE type, GameObject parent = null)
 	{
-		var w = parent == null ? Prefab(name, "weapon", -7) : Make(name, parent, 0, 0, "weapon");
+		var w = parent == null ? Prefab(name, "weapon", -10) : Make(name, parent, 0, 0, "weapon");
 		var ctr = w.AddComponent<Weapon_Controller>();
 		ctr.type = type;
 		ctr.speed = 5300;
@@ -101,12 +101,10 @@ public class Scene
 		NormalWeapon(weapons, 0, "Donut", WEAPON_TYPE.Donut, false);
 		NormalWeapon(weapons, 1, "Tennis", WEAPON_TYPE.Tennis, false);
 		NormalWeapon(weapons, 2, "Billar", WEAPON_TYPE.Billar, true);
-		weapons[3] = Weapon("WitchHand", WEAPON_TYPE.WitchHand);
-		Collider<CircleCollider2D>(weapons[3], 0.4f);
-		weapons[3].AddComponent<Weapon_UnStopable>().breakSound = new AudioClip("break shield");
-		weapons[4] = Weapon("Fork", WEAPON_TYPE.Fork);
-		weapons[5] = Weapon("Bee", WEAPON_TYPE.Bee);
-		for (int i = 4; i <= 5; i++)
+		weapons[3] = Weapon("Fork", WEAPON_TYPE.Fork);
+		weapons[4] = Weapon("Bee", WEAPON_TYPE.Bee);
+		weapons[5] = Weapon("WitchHand", WEAPON_TYPE.WitchHand);
+		for (int i = 3; i <= 5; i++)
 		{
 			Collider<BoxCollider2D>(weapons[i], 0.8f);
 			weapons[i].AddComponent<Weapon_Sticky>().stickySound = new AudioClip("stick");
@@ -120,16 +118,18 @@ public class Scene
 		weapons[7].AddComponent<SkeletonAnimation>();
 		weapons[7].AddComponent<Weapon_Soul>().maxDistanceGhost = 6;
 		// The boomerang's controller sits on a child; it flies through the waypoints beside it.
-		weapons[8] = Prefab("Boomerang", "weapon", -7);
+		weapons[8] = Prefab("Boomerang", "weapon", -10);
 		var blade = Weapon("Blade", WEAPON_TYPE.Boomerang, weapons[8]);
 		blade.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.4f, -0.4f), new Vector2(0.4f, 0.4f) };
 		var curve = blade.AddComponent<Weapon_Curve>();
 		curve.speed = 12;
 		curve.hitSound = new AudioClip("hit shield");
-		curve.path = new[] { Make("P0", weapons[8]).transform, Make("P1", weapons[8], 2.8f, 6).transform,
-			Make("P2", weapons[8], 0, 11).transform, Make("P3", weapons[8], -2.8f, 6).transform, Make("P4", weapons[8], 0, -6).transform };
+		curve.path = new[] { Make("P0", weapons[8]).transform, Make("P1", weapons[8], 2.8f, 9).transform,
+			Make("P2", weapons[8], 0, 14).transform, Make("P3", weapons[8], -2.8f, 9).transform, Make("P4", weapons[8], 0, -8).transform };
+		// Gold keeps its trigger when shot, so it is the weapon that no shield stops.
 		weapons[9] = Weapon("Gold", WEAPON_TYPE.Gold);
 		Collider<CircleCollider2D>(weapons[9], 0.4f);
+		weapons[9].AddComponent<Weapon_UnStopable>().breakSound = new AudioClip("break shield");
 		return weapons;
 	}
 
@@ -139,7 +139,7 @@ public class Scene
 		escape.AddComponent<EscapeScreenCtr>().sealSound = new AudioClip("seal");
 		escape.AddComponent<AudioSource>();
 		escape.AddComponent<SkeletonAnimation>();
-		Collider<BoxCollider2D>(escape, 16, true);
+		Collider<BoxCollider2D>(escape, 25.6f, true);
 		var killSound = Prefab("KillSound").AddComponent<AudioSource>();
 		killSound.clip = new AudioClip("kill");
 
@@ -230,7 +230,7 @@ public class Scene
 
 		var camera = Make("Main Camera", null, 0, 0, "MainCamera");
 		camera.transform.position = new Vector3(0, 0, -10);
-		camera.AddComponent<Camera>().orthographicSize = 8;
+		camera.AddComponent<Camera>().orthographicSize = 12.8f;
 		camera.AddComponent<AudioSource>();
 		var main = s.mainGame = camera.AddComponent<MainGame>();
 		camera.AddComponent<CameraShake>();
@@ -244,27 +244,27 @@ public class Scene
 		s.wires[rateInPoster.gameObject] = rateInPoster.Rate;
 		s.wires[Make("BtnFight", s.poster, 0, -3)] = main.FightEnemy;
 
-		var popup = Make("Popup", null, 2.5f, -5, "popup");
+		var popup = Make("Popup", null, 4, -9, "popup");
 		popup.AddComponent<SkeletonAnimation>();
 		popup.AddComponent<PopUpCtr>();
 		var tap = Make("TapToShoot", null, 0, -4, "tap_to_shoot_text");
 		tap.AddComponent<Text>().text = "tap to shoot";
 		tap.SetActive(false);
-		var spawn = Make("WeaponSpawn", null, 0, -7, "weapon_spawn").AddComponent<Weapon_Spawn>();
+		var spawn = Make("WeaponSpawn", null, 0, -10, "weapon_spawn").AddComponent<Weapon_Spawn>();
 		s.wires[Make("PlayArea")] = spawn.Shoot;
 		Make("ButtonClickSound", null, 0, 0, "button_click_sound").AddComponent<AudioSource>();
 
 		s.storyboard = Make("Storyboard");
 		s.storyboard.AddComponent<StoryCtr>();
-		var story = SpriteButton<StoryClick>("StoryButton", s.storyboard, 3, -6);
+		var story = SpriteButton<StoryClick>("StoryButton", s.storyboard, 5, -10);
 
-		s.chest = Make("Chest", null, -3, 6.5f, "chest");
+		s.chest = Make("Chest", null, -5, 10, "chest");
 		s.chest.AddComponent<SkeletonAnimation>();
 		s.chest.AddComponent<AudioSource>();
 		Collider<BoxCollider2D>(s.chest, 1.5f);
 		var chestCtr = s.chest.AddComponent<ChestCtr>();
 		Make("Label", s.chest, 0, -1).AddComponent<TextMesh>();
-		var bag = Make("Bag", null, -3, -7);
+		var bag = Make("Bag", null, -5, -11);
 		bag.AddComponent<BagCtr>();
 		Make("Count", bag).AddComponent<TextMesh>();
 
@@ -277,10 +277,10 @@ public class Scene
 		Make("Text", mode.gameObject).AddComponent<SpriteRenderer>();
 		var back = SpriteButton<Special_BackClick>("BtnBack", s.specialScreen, 0, -4);
 		s.specialScreen.SetActive(false);
-		var tiles = new[] { Make("Background1"), Make("Background2", null, 9) };
+		var tiles = new[] { Make("Background1"), Make("Background2", null, 14.4f) };
 		for (int i = 0; i < 2; i++)
 		{
-			tiles[i].AddComponent<SpriteRenderer>().size = new Vector2(9, 16);
+			tiles[i].AddComponent<SpriteRenderer>().size = new Vector2(14.4f, 25.6f);
 			var scroll = tiles[i].AddComponent<Background_Scroll>();
 			scroll.speed = 1;
 			scroll.other = tiles[1 - i];
