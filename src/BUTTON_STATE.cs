@@ -1,0 +1,5 @@
+public enum BUTTON_STATE {
+	NORMAL,
+	DOWN,
+	UP
+}

@@ -1,0 +1,6 @@
+public enum POPUP_STATE {
+	NONE,
+	APPEAR,
+	DISAPPEAR,
+	IDLE
+}

@@ -1,0 +1,5 @@
+public enum TREASURE_STATE {
+	STAND,
+	OPENING,
+	OPENED
+}

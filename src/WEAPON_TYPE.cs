@@ -1,0 +1,12 @@
+public enum WEAPON_TYPE {
+	Donut,
+	Tennis,
+	Billar,
+	Fork,
+	Bee,
+	WitchHand,
+	Snake,
+	Soul,
+	Boomerang,
+	Gold
+}
