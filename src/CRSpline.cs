@@ -31,9 +31,9 @@ public static class CRSpline {
 
         //Get distances
         float totalLength = 0f;
-        // Chord lengths include the end legs, so totalLength is more than the drawn curve.
+        // Only the drawn chords count (pts[1] to pts[Length-2]); the end legs stay 0.
         float[] segment_lengths = new float[pts.Length-1];
-        for (int i = 0; i < pts.Length-1; i++)
+        for (int i = 1; i < pts.Length-2; i++)
         {
             float len = (pts[i + 1] - pts[i]).magnitude;
             segment_lengths[i] = len;
@@ -64,7 +64,8 @@ public static class CRSpline {
             }
 
             // Stops at the last drawable segment; for t beyond it the clamp below pins to an end.
-            if (currentSegment >= numSections + 1){
+            if (currentSegment > numSections){
+                currentSegment--;
                 break;
             }
         }

@@ -59,9 +59,9 @@ public class ChestCtr : MonoBehaviour {
 
 			SetState(TREASURE_STATE.STAND);
 			timeRefreshTreasure = nextTimeOpen-  now;
-			// Minutes and Seconds are components, not totals, and are not zero-padded: 5 min 3 s
-			// shows "5:3".
-			textMesh.text = timeRefreshTreasure.Minutes+":"+timeRefreshTreasure.Seconds;
+			// Minutes and Seconds are components, not totals, and the seconds are zero-padded: 5 min
+			// 3 s shows "5:03".
+			textMesh.text = timeRefreshTreasure.Minutes+":"+timeRefreshTreasure.Seconds.ToString("00");
 		}
 		
 		Vector3 point = Camera.main.WorldToScreenPoint(transform.position);
@@ -136,7 +136,7 @@ public class ChestCtr : MonoBehaviour {
 		System.DateTime now = System.DateTime.Now;
 		
 		timeRefreshTreasure = nextTimeOpen-  now;
-		textMesh.text = timeRefreshTreasure.Minutes+":"+timeRefreshTreasure.Seconds;
+		textMesh.text = timeRefreshTreasure.Minutes+":"+timeRefreshTreasure.Seconds.ToString("00");
 
 		// Static flag, shared by every chest, reset here after a claim.
 		canTap = true;
@@ -179,7 +179,7 @@ public class ChestCtr : MonoBehaviour {
 			
 				SetState(TREASURE_STATE.OPENING);
 			}else{
-				textMesh.text = timeRefreshTreasure.Minutes+":"+timeRefreshTreasure.Seconds;
+				textMesh.text = timeRefreshTreasure.Minutes+":"+timeRefreshTreasure.Seconds.ToString("00");
 			}
 		}
 

@@ -225,6 +225,8 @@ public class EnemyCtr : MonoBehaviour {
             Debug.Log(leftWingSkin);
             var leftWing = this.transform.FindChild("left_wing");
             var rightWing = this.transform.FindChild("right_wing");
+            leftWing.gameObject.SetActive(true);
+            rightWing.gameObject.SetActive(true);
 
             SkeletonAnimation leftWingSkel = leftWing.GetComponent<SkeletonAnimation>();
             SkeletonAnimation rightWingSkel = rightWing.GetComponent<SkeletonAnimation>();

@@ -99,7 +99,7 @@ public class Weapon_Spawn : MonoBehaviour {
         // The band index also selects the row of the weapon-rate file, so both files must list
         // their rows in the same order.
         string[] weaponList_temp = dicWeaponRate[listTypeName[index_add]].Split('-');
-        string wea_result = weaponList_temp[Random.Range(0, weaponList_temp.Length - 1)];
+        string wea_result = weaponList_temp[Random.Range(0, weaponList_temp.Length)];
         Debug.Log(wea_result);
         return wea_result;
     }
