@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -341,6 +342,9 @@ public class Scene
 		var showing = new List<string>();
 		foreach (var screen in new[] { storyboard, poster, endScreen, specialScreen })
 			if (screen.activeInHierarchy) showing.Add(screen.name);
+		if (poster.activeInHierarchy)
+			showing[showing.IndexOf("Poster")] = "Poster (" + string.Join(" / ", new[] { "Name", "Reward", "Description" }
+				.Select(n => poster.transform.FindChild(n).GetComponent<Text>().text)) + ")";
 		foreach (var screen in new[] { "WinScreen", "EscapeScreen" })
 			if (Engine.Find(screen) != null) showing.Add(screen);
 		foreach (var dialog in GameObject.FindGameObjectsWithTag("dialog")) showing.Add(dialog.name.Replace("(Clone)", ""));
@@ -351,9 +355,9 @@ public class Scene
 		foreach (var weapon in GameObject.FindGameObjectsWithTag("weapon"))
 			foreach (var ctr in weapon.GetComponentsInChildren<Weapon_Controller>())
 				if (!ctr.isFire) ready = weapon.name.Replace("(Clone)", "");
-		return string.Format("[{0:F1}s] level {1} | bag {2} | left {3} | showing: {4} | chest {5} | monster {6} at y {7:F1} | weapon {8}",
+		return string.Format("[{0:F1}s] level {1} | bag {2} | left {3} | showing: {4} | chest {5} | monster {6} at y {7:F1} | shields {9} | weapon {8}",
 			Engine.Frames * Engine.DeltaTime, MainGame.level, PlayerPrefs.GetInt("NUM_OF_WEAPON"), MainGame.numOfWeapon,
 			showing.Count == 0 ? "-" : string.Join(", ", showing), chest.GetComponentInChildren<TextMesh>().text, monster,
-			enemy.transform.position.y, ready);
+			enemy.transform.position.y, ready, GameObject.FindGameObjectsWithTag("defend").Length);
 	}
 }
