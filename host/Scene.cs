@@ -350,7 +350,8 @@ public class Scene
 		foreach (var dialog in GameObject.FindGameObjectsWithTag("dialog")) showing.Add(dialog.name.Replace("(Clone)", ""));
 		var enemy = GameObject.FindGameObjectWithTag("enemy").GetComponent<EnemyCtr>();
 		string monster = enemy.isDie ? "hit" : enemy.isEscape ? "escaping" : mainGame.isStart ? "rising"
-			: poster.activeInHierarchy || storyboard.activeInHierarchy ? "waiting" : "fighting";
+			: new[] { storyboard, poster, endScreen, specialScreen }.Any(g => g.activeInHierarchy) ? "waiting"
+			: enemy.transform.position.y < -10 ? "gone" : "fighting";
 		string ready = "none";
 		foreach (var weapon in GameObject.FindGameObjectsWithTag("weapon"))
 			foreach (var ctr in weapon.GetComponentsInChildren<Weapon_Controller>())
