@@ -167,8 +167,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return _parent; } set { SetParent(value); } }
 		internal Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		/// <summary>Keeps the world position and rotation, as Unity does by default.</summary>
 		public void SetParent(Transform newParent)

@@ -2,9 +2,9 @@
 // orthographic camera maps world and screen points.
 namespace UnityEngine
 {
+	/// <summary>An orthographic camera: orthographicSize is half the height of the view in world units.</summary>
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 
 		/// <summary>The active camera tagged MainCamera.</summary>
@@ -62,17 +62,16 @@ namespace UnityEngine
 		public AudioClip(string name) { this.name = name; }
 	}
 
-	/// <summary>Keeps what it plays: its clip and whether it plays, and the last one-shot.</summary>
+	/// <summary>Keeps what it plays: its clip and whether it plays; a one-shot changes neither.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public bool isPlaying { get; private set; }
-		internal AudioClip lastOneShot;
 
 		public void Play() { isPlaying = true; }
 		public void PlayDelayed(float delay) { Play(); }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip oneShot, float volume = 1f) { lastOneShot = oneShot; }
+		public void PlayOneShot(AudioClip oneShot, float volume = 1f) { }
 	}
 }
 
