@@ -165,6 +165,7 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>();
 			var copy = CopyTree(source, map);
 			copy.name = source.name + "(Clone)";
+			copy.prefab = false;
 			foreach (var pair in map)
 				if (pair.Key is Component && !(pair.Key is Transform)) Repoint((Component)pair.Value, map);
 			if (position.HasValue) copy.transform.position = position.Value;
@@ -175,7 +176,8 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
 		{
-			var g = new GameObject(source.name) { tag = source.tag, activeSelf = source.activeSelf };
+			// Kept out of the scene while it is copied, so nothing awakes before its references are re-pointed.
+			var g = new GameObject(source.name) { tag = source.tag, activeSelf = source.activeSelf, prefab = map.Count == 0 };
 			map[source] = g;
 			map[source.transform] = g.transform;
 			g.transform.localPosition = source.transform.localPosition;
