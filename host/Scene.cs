@@ -340,7 +340,8 @@ public class Scene
 	public string Status()
 	{
 		var showing = new List<string>();
-		foreach (var screen in new[] { storyboard, poster, endScreen, specialScreen })
+		var screens = new[] { storyboard, poster, endScreen, specialScreen };
+		foreach (var screen in screens)
 			if (screen.activeInHierarchy) showing.Add(screen.name);
 		if (poster.activeInHierarchy)
 			showing[showing.IndexOf("Poster")] = "Poster (" + string.Join(" / ", new[] { "Name", "Reward", "Description" }
@@ -350,7 +351,7 @@ public class Scene
 		foreach (var dialog in GameObject.FindGameObjectsWithTag("dialog")) showing.Add(dialog.name.Replace("(Clone)", ""));
 		var enemy = GameObject.FindGameObjectWithTag("enemy").GetComponent<EnemyCtr>();
 		string monster = enemy.isDie ? "hit" : enemy.isEscape ? "escaping" : mainGame.isStart ? "rising"
-			: new[] { storyboard, poster, endScreen, specialScreen }.Any(g => g.activeInHierarchy) ? "waiting"
+			: screens.Any(g => g.activeInHierarchy) ? "waiting"
 			: enemy.transform.position.y < -10 ? "gone" : "fighting";
 		string ready = "none";
 		foreach (var weapon in GameObject.FindGameObjectsWithTag("weapon"))

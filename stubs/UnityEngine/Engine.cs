@@ -232,14 +232,14 @@ namespace UnityEngine
 		/// <summary>Calls a message method found by name; an exception is logged and kept, and the frame goes on.</summary>
 		static bool Call(Component c, string name, object value, bool hasValue)
 		{
-			var m = Find(c.GetType(), name, hasValue);
+			var m = FindMethod(c.GetType(), name, hasValue);
 			if (m == null) return false;
 			var args = m.GetParameters().Length == 1 ? new[] { value } : null;
 			Try(() => m.Invoke(c, args));
 			return true;
 		}
 
-		static MethodInfo Find(Type type, string name, bool hasValue)
+		static MethodInfo FindMethod(Type type, string name, bool hasValue)
 		{
 			string key = type.FullName + "." + name + hasValue;
 			MethodInfo found;

@@ -30,9 +30,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				for (var t = transform; t != null; t = t.parent)
-					if (t.GetComponent<Rigidbody2D>() != null) return t.GetComponent<Rigidbody2D>();
-				return null;
+				Rigidbody2D body = null;
+				for (var t = transform; t != null && body == null; t = t.parent) body = t.GetComponent<Rigidbody2D>();
+				return body;
 			}
 		}
 	}
@@ -82,12 +82,9 @@ namespace UnityEngine
 
 		public static void IgnoreCollision(Collider2D collider1, Collider2D collider2)
 		{
-			if (collider1 != null && collider2 != null) ignored.Add(Pair(collider1, collider2));
-		}
-
-		static Tuple<Collider2D, Collider2D> Pair(Collider2D a, Collider2D b)
-		{
-			return a.GetHashCode() <= b.GetHashCode() ? Tuple.Create(a, b) : Tuple.Create(b, a);
+			if (collider1 == null || collider2 == null) return;
+			ignored.Add(Tuple.Create(collider1, collider2));
+			ignored.Add(Tuple.Create(collider2, collider1));
 		}
 
 		internal static void Reset()
@@ -121,7 +118,8 @@ namespace UnityEngine
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
-					var pair = Pair(colliders[i], colliders[j]);
+					// Colliders keep their creation order, so a pair is the same tuple from frame to frame.
+					var pair = Tuple.Create(colliders[i], colliders[j]);
 					if (ignored.Contains(pair) || (pair.Item1.attachedRigidbody == null && pair.Item2.attachedRigidbody == null)) continue;
 					if (!Overlap(pair.Item1, pair.Item2)) continue;
 					now.Add(pair);
