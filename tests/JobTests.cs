@@ -161,9 +161,7 @@ public class JobTests
 	{
 		var scene = Play.Start();
 		PlayerPrefs.SetInt("NUM_OF_WEAPON", 0);
-		Play.Click(scene, "StoryButton");
-		Play.Click(scene, "BtnFight");
-		Play.Run(2.2f);
+		Play.Fight(scene);
 		Assert.Null(Play.Ready);
 		Play.Click(scene, "BtnOk");
 		Assert.Equal(20, PlayerPrefs.GetInt("NUM_OF_WEAPON"));

@@ -49,7 +49,11 @@ public static class Play
 	/// <summary>Story, poster, Fight: the monster is up, its defenders out and the first weapon ready.</summary>
 	public static Scene Fight(int level = 0, string mode = null)
 	{
-		var scene = Start(level, mode);
+		return Fight(Start(level, mode));
+	}
+
+	public static Scene Fight(Scene scene)
+	{
 		Click(scene, "StoryButton");
 		Click(scene, "BtnFight");
 		Run(2.2f);
@@ -96,12 +100,6 @@ public static class Play
 		var shield = (GameObject)Object.Instantiate(scene.mainGame.dicDefend[type.ToString()], new Vector3(x, y, 0), Quaternion.identity);
 		Engine.Frame();
 		return shield.GetComponent<DefendCtr>();
-	}
-
-	public static void ClearShields()
-	{
-		foreach (var old in Shields) Object.Destroy(old);
-		Engine.Frame();
 	}
 
 	public static GameObject Showing(string name) { return Engine.Find(name); }

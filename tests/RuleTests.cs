@@ -13,13 +13,6 @@ public class RuleTests
 		return GameObject.FindGameObjectsWithTag("weapon").Select(w => w.name.Replace("(Clone)", "")).Distinct().OrderBy(n => n).ToArray();
 	}
 
-	static void StartFight(Scene scene)
-	{
-		Play.Click(scene, "StoryButton");
-		Play.Click(scene, "BtnFight");
-		Play.Run(2.2f);
-	}
-
 	[Fact]
 	public void SpecialMode_PicksOnlyFromItsListAndEveryOneOfIt()
 	{
@@ -33,7 +26,7 @@ public class RuleTests
 	{
 		var scene = Play.Start();
 		EscapeScreenCtr.loseCounter = 3;
-		StartFight(scene);
+		Play.Fight(scene);
 		Assert.Equal(WEAPON_TYPE.Gold, Play.Ready.type);
 		Play.Click(scene, "PlayArea");
 		Play.Run(8.5f);
