@@ -98,7 +98,7 @@ namespace UnityEngine
 			return !c.destroyed && c.gameObject.inScene && c.gameObject.activeInHierarchy;
 		}
 
-		/// <summary>Integrates the bodies, then sends Enter messages for pairs that start to overlap; on a collision the moving bodies bounce back.</summary>
+		/// <summary>Integrates the bodies, then sends Enter messages for pairs that start to overlap; on a collision a body moving into the other bounces off it.</summary>
 		internal static void Step(float dt)
 		{
 			var colliders = new List<Collider2D>();
@@ -135,11 +135,24 @@ namespace UnityEngine
 					Engine.Send(b.gameObject, "OnTriggerEnter2D", a, true);
 					continue;
 				}
-				foreach (var body in new[] { a.attachedRigidbody, b.attachedRigidbody })
-					if (body != null) body.velocity = -body.velocity;
+				Bounce(a, b);
+				Bounce(b, a);
 				Engine.Send(a.gameObject, "OnCollisionEnter2D", new Collision2D(b), true);
 				Engine.Send(b.gameObject, "OnCollisionEnter2D", new Collision2D(a), true);
 			}
+		}
+
+		/// <summary>A body moving into the other has its velocity reflected along the line between the centres; one moving away keeps it.</summary>
+		static void Bounce(Collider2D self, Collider2D other)
+		{
+			var body = self.attachedRigidbody;
+			if (body == null) return;
+			Vector2 from, to, half;
+			self.Box(out from, out half);
+			other.Box(out to, out half);
+			Vector2 n = to - from;
+			float length = n.x * n.x + n.y * n.y, into = body.velocity.x * n.x + body.velocity.y * n.y;
+			if (length > 0 && into > 0) body.velocity -= n * (2 * into / length);
 		}
 
 		static bool Overlap(Collider2D a, Collider2D b)
