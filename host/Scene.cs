@@ -103,9 +103,9 @@ public class Scene
 		NormalWeapon(weapons, 1, "Tennis", WEAPON_TYPE.Tennis, false);
 		NormalWeapon(weapons, 2, "Billar", WEAPON_TYPE.Billar, true);
 		weapons[3] = Weapon("Fork", WEAPON_TYPE.Fork);
-		weapons[4] = Weapon("Bee", WEAPON_TYPE.Bee);
+		NormalWeapon(weapons, 4, "Bee", WEAPON_TYPE.Bee, false);
 		weapons[5] = Weapon("WitchHand", WEAPON_TYPE.WitchHand);
-		for (int i = 3; i <= 5; i++)
+		foreach (int i in new[] { 3, 5 })
 		{
 			Collider<BoxCollider2D>(weapons[i], 0.8f);
 			weapons[i].AddComponent<Weapon_Sticky>().stickySound = new AudioClip("stick");

@@ -46,24 +46,4 @@ public class FaultTests
 		Assert.NotNull(Play.Showing("left_wing"));
 		Assert.NotNull(Play.Showing("right_wing"));
 	}
-
-	[Fact]
-	public void StickyWeaponTouchingAShieldFromAbove_DoesNotStickAndTheNextWeaponComes()
-	{
-		var scene = Play.Fight(mode: "Bee");
-		var shield = Play.Shield(scene, 3, 5);
-		var weapon = Play.Ready;
-		Play.Click(scene, "PlayArea");
-		int left = MainGame.numOfWeapon;
-		weapon.transform.position = new Vector3(0, -2);
-		weapon.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -5);
-		shield.transform.position = new Vector3(0, -3);
-		Engine.Frame();
-		Assert.True(weapon.isActive);
-		Assert.Null(weapon.transform.parent);
-		Object.Destroy(shield.gameObject);
-		Play.Run(2.5f);
-		Assert.Equal(left - 1, MainGame.numOfWeapon);
-		Assert.NotNull(Play.Ready);
-	}
 }

@@ -83,7 +83,6 @@ public class JobTests
 	[Theory]
 	[InlineData("Donut")]
 	[InlineData("Billar")]
-	[InlineData("Bee")]
 	[InlineData("Snake")]
 	[InlineData("Soul")]
 	[InlineData("Boomerang")]
@@ -100,7 +99,6 @@ public class JobTests
 		{
 			case "Donut": Assert.False(shield.isBroke || passed); break;
 			case "Billar": Assert.True(shield.isBroke && !passed && Play.Showing("Effect") != null); break;
-			case "Bee": Assert.True(weapon.transform.parent == shield.transform && !passed && Play.Ready != null); break;
 			case "Snake": Assert.True(shield.isCaptured && shield.transform.parent == weapon.transform && !passed); break;
 			case "Boomerang": Assert.True(!weapon.GetComponent<Weapon_Curve>().isShooting && !passed); break;
 			case "Soul": Assert.True(passed && !shield.isBroke); break;

@@ -22,6 +22,26 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void StickyWeapon_SticksFromBelowAndGoesOnPastAShieldMetFromTheSide()
+	{
+		var scene = Play.Fight(mode: "Fork");
+		var shield = Play.Shield(scene, 0, -6);
+		int left = MainGame.numOfWeapon;
+		var weapon = Play.Ready;
+		Play.Click(scene, "PlayArea");
+		Play.Run(1.2f);
+		Assert.True(weapon.transform.parent == shield.transform && MainGame.numOfWeapon == left - 1 && Play.Ready != null);
+		shield = Play.Shield(scene, 2, -2);
+		weapon = Play.Ready;
+		Play.Click(scene, "PlayArea");
+		while (weapon.transform.position.y < -2) Engine.Frame();
+		shield.transform.position = new Vector3(0.9f, weapon.transform.position.y - 0.3f);
+		Play.Run(1.5f);
+		Assert.Null(weapon.transform.parent);
+		Assert.Equal(2, MainGame.level);
+	}
+
+	[Fact]
 	public void Gold_AfterThreeLossesUntilAWin()
 	{
 		var scene = Play.Start();
