@@ -102,6 +102,7 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			var colliders = new List<Collider2D>();
+			var hasBody = new List<bool>();
 			foreach (var c in Engine.components.ToArray())
 			{
 				var body = c as Rigidbody2D;
@@ -111,7 +112,11 @@ namespace UnityEngine
 					body.transform.position += (Vector3)(body.velocity * dt);
 				}
 				var collider = c as Collider2D;
-				if (collider != null && collider.enabled && Live(collider)) colliders.Add(collider);
+				if (collider != null && collider.enabled && Live(collider))
+				{
+					colliders.Add(collider);
+					hasBody.Add(collider.attachedRigidbody != null);
+				}
 			}
 			var now = new HashSet<Tuple<Collider2D, Collider2D>>();
 			var entered = new List<Tuple<Collider2D, Collider2D>>();
@@ -120,7 +125,7 @@ namespace UnityEngine
 				{
 					// Colliders keep their creation order, so a pair is the same tuple from frame to frame.
 					var pair = Tuple.Create(colliders[i], colliders[j]);
-					if (ignored.Contains(pair) || (pair.Item1.attachedRigidbody == null && pair.Item2.attachedRigidbody == null)) continue;
+					if (ignored.Contains(pair) || (!hasBody[i] && !hasBody[j])) continue;
 					if (!Overlap(pair.Item1, pair.Item2)) continue;
 					now.Add(pair);
 					if (!contacts.Contains(pair)) entered.Add(pair);
