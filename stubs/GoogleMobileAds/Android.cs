@@ -4,12 +4,10 @@ using GoogleMobileAds.Common;
 using UnityEngine;
 
 namespace GoogleMobileAds.Android {
-	/// <summary>Keeps the banner's loaded and shown state and prints each change.</summary>
+	/// <summary>Prints each change of the banner.</summary>
 	public class AndroidBannerClient : IGoogleMobileAdsBannerClient {
 		private IAdListener listener;
 		private string adUnitId;
-		private bool loaded;
-		private bool shown;
 
 		public AndroidBannerClient (IAdListener listener) {
 			this.listener = listener;
@@ -22,19 +20,15 @@ namespace GoogleMobileAds.Android {
 
 		// As on Android, a banner shows itself once its ad has loaded.
 		public void LoadAd (AdRequest request) {
-			loaded = true;
-			shown = true;
 			Debug.Log("Banner " + adUnitId + " loaded and shown");
 			listener.FireAdLoaded();
 		}
 
 		public void ShowBannerView () {
-			shown = true;
 			Debug.Log("Banner " + adUnitId + " shown");
 		}
 
 		public void HideBannerView () {
-			shown = false;
 			Debug.Log("Banner " + adUnitId + " hidden");
 		}
 	}
