@@ -336,6 +336,16 @@ public class Scene
 		return true;
 	}
 
+	/// <summary>The weapon waiting to be shot.</summary>
+	public static Weapon_Controller Ready
+	{
+		get
+		{
+			return GameObject.FindGameObjectsWithTag("weapon").SelectMany(w => w.GetComponentsInChildren<Weapon_Controller>())
+				.LastOrDefault(w => !w.isFire);
+		}
+	}
+
 	/// <summary>One line: level, bag, weapons left for this monster, what shows, chest label, monster, weapon ready.</summary>
 	public string Status()
 	{
@@ -353,10 +363,7 @@ public class Scene
 		string monster = enemy.isDie ? "hit" : enemy.isEscape ? "escaping" : mainGame.isStart ? "rising"
 			: screens.Any(g => g.activeInHierarchy) ? "waiting"
 			: enemy.transform.position.y < -10 ? "gone" : "fighting";
-		string ready = "none";
-		foreach (var weapon in GameObject.FindGameObjectsWithTag("weapon"))
-			foreach (var ctr in weapon.GetComponentsInChildren<Weapon_Controller>())
-				if (!ctr.isFire) ready = weapon.name.Replace("(Clone)", "");
+		string ready = Ready == null ? "none" : Ready.name.Replace("(Clone)", "");
 		return string.Format("[{0:F1}s] level {1} | bag {2} | left {3} | showing: {4} | chest {5} | monster {6} at y {7:F1} | shields {9} | weapon {8}",
 			Engine.Frames * Engine.DeltaTime, MainGame.level, PlayerPrefs.GetInt("NUM_OF_WEAPON"), MainGame.numOfWeapon,
 			showing.Count == 0 ? "-" : string.Join(", ", showing), chest.GetComponentInChildren<TextMesh>().text, monster,

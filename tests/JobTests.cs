@@ -148,10 +148,8 @@ public class JobTests
 	public void WeaponChoice_RankOneGivesEveryWeaponOfItsBandsAndNoneOfTheOthers()
 	{
 		var scene = Play.Fight();
-		var spawn = scene.mainGame.weapon_spawn.GetComponent<Weapon_Spawn>();
-		for (int i = 0; i < 300; i++) spawn.Spaw();
-		var names = GameObject.FindGameObjectsWithTag("weapon").Select(w => w.name.Replace("(Clone)", "")).Distinct().OrderBy(n => n);
-		Assert.Equal(new[] { "Bee", "Billar", "Donut", "Fork", "Tennis", "WitchHand" }, names);
+		for (int i = 0; i < 300; i++) Play.Spawn(scene).Spaw();
+		Assert.Equal(new[] { "Bee", "Billar", "Donut", "Fork", "Tennis", "WitchHand" }, Play.Spawned());
 	}
 
 	[Fact]

@@ -84,13 +84,14 @@ public static class Play
 	public static GameObject[] Shields { get { return GameObject.FindGameObjectsWithTag("defend"); } }
 
 	/// <summary>The weapon waiting to be shot.</summary>
-	public static Weapon_Controller Ready
+	public static Weapon_Controller Ready { get { return Scene.Ready; } }
+
+	public static Weapon_Spawn Spawn(Scene scene) { return scene.mainGame.weapon_spawn.GetComponent<Weapon_Spawn>(); }
+
+	/// <summary>The names of the weapons in the scene, each once, in order.</summary>
+	public static string[] Spawned()
 	{
-		get
-		{
-			return GameObject.FindGameObjectsWithTag("weapon").SelectMany(w => w.GetComponentsInChildren<Weapon_Controller>())
-				.LastOrDefault(w => !w.isFire);
-		}
+		return GameObject.FindGameObjectsWithTag("weapon").Select(w => w.name.Replace("(Clone)", "")).Distinct().OrderBy(n => n).ToArray();
 	}
 
 	/// <summary>Removes the row's defenders and stands one still shield of the given kind at (x, y).</summary>

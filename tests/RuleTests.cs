@@ -1,24 +1,16 @@
 // The rules, branches and error paths the jobs rest on, related cases grouped.
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
 public class RuleTests
 {
-	static Weapon_Spawn Spawn(Scene scene) { return scene.mainGame.weapon_spawn.GetComponent<Weapon_Spawn>(); }
-
-	static string[] Spawned()
-	{
-		return GameObject.FindGameObjectsWithTag("weapon").Select(w => w.name.Replace("(Clone)", "")).Distinct().OrderBy(n => n).ToArray();
-	}
-
 	[Fact]
 	public void SpecialMode_PicksOnlyFromItsListAndEveryOneOfIt()
 	{
 		var scene = Play.Fight(mode: "Fork-Bee");
-		for (int i = 0; i < 50; i++) Spawn(scene).Spaw();
-		Assert.Equal(new[] { "Bee", "Fork" }, Spawned());
+		for (int i = 0; i < 50; i++) Play.Spawn(scene).Spaw();
+		Assert.Equal(new[] { "Bee", "Fork" }, Play.Spawned());
 	}
 
 	[Fact]
@@ -60,7 +52,7 @@ public class RuleTests
 	public void OutOfWeapons_VideoFirstThenRateOnceThenVideoAgain()
 	{
 		var scene = Play.Fight();
-		var spawn = Spawn(scene);
+		var spawn = Play.Spawn(scene);
 		PlayerPrefs.SetInt("NUM_OF_WEAPON", 0);
 		spawn.Spaw();
 		Play.Click(scene, "BtnNo");
@@ -88,7 +80,7 @@ public class RuleTests
 		for (int i = 0; i < 5; i++)
 		{
 			PlayerPrefs.SetInt("NUM_OF_WEAPON", 0);
-			Spawn(scene).Spaw();
+			Play.Spawn(scene).Spaw();
 			Play.Click(scene, "BtnOk");
 			Assert.Equal(i < 4 ? 20 : 0, PlayerPrefs.GetInt("NUM_OF_WEAPON"));
 		}
