@@ -35,6 +35,8 @@ public class AdsPanel_TimeCtr : MonoBehaviour {
 		if (curtime > nextTimeOpen) {
 			Destroy(panel);
 			Instantiate(receivePanel);
+			// Update would open a second one in this same frame.
+			enabled = false;
 		} else {
 			timeRefreshTreasure = nextTimeOpen - curtime;
 			text.text = timeRefreshTreasure.Minutes + ":" + timeRefreshTreasure.Seconds.ToString ("00");

@@ -113,10 +113,7 @@ namespace UnityEngine
 
 		static bool Live(Component c)
 		{
-			if (!(c is MonoBehaviour) || !c.awoken || c.destroyed || !((Behaviour)c).enabled || !c.gameObject.activeInHierarchy || !c.gameObject.inScene) return false;
-			for (var t = c.transform; t != null; t = t.parent)
-				if (destroyQueue.Contains(t.gameObject)) return false;
-			return !destroyQueue.Contains(c);
+			return c is MonoBehaviour && c.awoken && !c.destroyed && ((Behaviour)c).enabled && c.gameObject.activeInHierarchy && c.gameObject.inScene;
 		}
 
 		static void Remove(Object o)
