@@ -146,9 +146,9 @@ public class ChestCtr : MonoBehaviour {
 	void OnMouseDown ()
 	{
 
-		// Only an open chest reacts; old dialogs are cleared first so only one dialog shows at a
-		// time.
-		if (state == TREASURE_STATE.OPENED)
+		// Only an open chest whose claim is not already showing reacts; old dialogs are cleared
+		// first so only one dialog shows at a time.
+		if (state == TREASURE_STATE.OPENED && canTap)
         {
             foreach (GameObject dialog in GameObject.FindGameObjectsWithTag("dialog"))
             {

@@ -181,6 +181,7 @@ public class JobTests
 		Assert.Equal(TREASURE_STATE.OPENED, chest.state);
 		Play.Click(scene, "Chest");
 		Play.Run(0.1f);
+		Play.Click(scene, "Chest");
 		Assert.Equal("receive 20 weapons", Play.Showing("ClaimText").GetComponent<Text>().text);
 		Play.Click(scene, "BtnClaim");
 		Assert.Equal(60, PlayerPrefs.GetInt("NUM_OF_WEAPON"));
