@@ -301,15 +301,15 @@ public class EnemyCtr : MonoBehaviour {
         var die = this.transform.FindChild("egg");
         SkeletonAnimation a = die.GetComponent<SkeletonAnimation>();
         a.AnimationName = "die 2";
-        // The collider is turned back on here so the dead monster can be hit again after the
-        // restart.
-        GetComponent<Collider2D>().enabled = true;
     }
 
     public void SetEnemyNormal(){
         var die = this.transform.FindChild("egg");
         SkeletonAnimation a = die.GetComponent<SkeletonAnimation>();
         a.AnimationName = "idle";
+        // The collider, off since the hit, is turned back on so the monster can be hit again
+        // after the restart.
+        GetComponent<Collider2D>().enabled = true;
     }
     
     // Use this for initialization
@@ -349,8 +349,7 @@ public class EnemyCtr : MonoBehaviour {
         {
             listDef[i].SendMessage("SetFall");
         }
-        // The collider is turned off first to stop repeat hits, but SetEnemyDie turns it back on
-        // straight away.
+        // The collider is turned off to stop repeat hits until SetEnemyNormal turns it back on.
         GetComponent<Collider2D>().enabled = false;
         SetEnemyDie();
         SetFace(Random.Range(1, 4));

@@ -116,7 +116,12 @@ public class JobTests
 		Assert.Equal(2, PlayerPrefs.GetInt("LEVEL"));
 		Assert.True(shield.isFalling && CameraShake.isShacking && Play.Enemy.isDie);
 		Assert.NotNull(Play.Showing("hit_face"));
-		Play.Run(2.3f);
+		var second = (GameObject)UnityEngine.Object.Instantiate(Play.Spawn(scene).dicWeapon["Tennis"], Play.Spawn(scene).transform.position, Quaternion.identity);
+		Engine.Frame();
+		second.GetComponent<Weapon_Controller>().Shoot();
+		Play.Run(1);
+		Assert.Equal(2, PlayerPrefs.GetInt("LEVEL"));
+		Play.Run(1.3f);
 		Assert.NotNull(Play.Showing("WinScreen"));
 		Assert.Empty(Play.Shields);
 		Play.Run(5);
