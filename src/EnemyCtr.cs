@@ -203,6 +203,11 @@ public class EnemyCtr : MonoBehaviour {
                     firstLeftHand.gameObject.SetActive(false);
                 }
             }
+            else
+            {
+                firstLeftHand.gameObject.SetActive(false);
+                secondRightHand.gameObject.SetActive(false);
+            }
         }
         else
         {
@@ -255,10 +260,10 @@ public class EnemyCtr : MonoBehaviour {
                 rightWing.transform.localScale = eff;
             }
             
-            leftWingSkel.skeleton.SetSlotsToSetupPose();
+            leftWingSkel.skeleton.SetToSetupPose();
             rightWingSkel.skeleton.SetToSetupPose();
             leftWingSkel.skeleton.SetSlotsToSetupPose();
-            rightWingSkel.skeleton.SetToSetupPose();
+            rightWingSkel.skeleton.SetSlotsToSetupPose();
         }
         else
         {

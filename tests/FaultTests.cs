@@ -46,4 +46,19 @@ public class FaultTests
 		Assert.NotNull(Play.Showing("left_wing"));
 		Assert.NotNull(Play.Showing("right_wing"));
 	}
+
+	[Fact]
+	public void MonsterWithOnlyALeftHandAfterATwoHandedOne_ShowsNoRightHand()
+	{
+		Play.Start();
+		var rows = MainGame.levelDesign;
+		var leftOnly = rows[5].ToList();
+		leftOnly[9] = "no";
+		Play.Enemy.SetSkinEnemy(6, rows[6]);
+		Assert.NotNull(Play.Showing("right_hand"));
+		Play.Enemy.SetSkinEnemy(5, leftOnly);
+		Assert.NotNull(Play.Showing("left_hand"));
+		Assert.Null(Play.Showing("right_hand"));
+		Assert.Null(Play.Showing("l_right_hand"));
+	}
 }
