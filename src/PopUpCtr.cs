@@ -24,6 +24,7 @@ public class PopUpCtr : MonoBehaviour {
                 anim.timeScale = 0;
                 break;
             case POPUP_STATE.APPEAR:
+                timer = 0;
                 anim.timeScale = 1;
                 anim.skeleton.SetSkin("in-out");
                 anim.AnimationName = "appear";

@@ -17,6 +17,7 @@ public class QuitBtn : MonoBehaviour {
 			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 			// The Android activity is moved to the back, so state in memory is kept.
 			jo.Call<bool>("moveTaskToBack", true);
+			jo.Dispose();
 		}
 	}
 

@@ -9,7 +9,7 @@ using Analytics;
 /// </summary>
 public class Weapon_Controller : MonoBehaviour {
     /// <summary>
-    /// Shared count of Shoot calls since the last monster hit; it is sent with the hit event and
+    /// Shared count of weapons fired since the last monster hit; it is sent with the hit event and
     /// reset to zero there.
     /// </summary>
     public static int weaponPerOneMonster = 0;
@@ -55,7 +55,7 @@ public class Weapon_Controller : MonoBehaviour {
     }
 
     public void Shoot() {
-		// isFire makes sure one weapon fires, and lowers the stored count, at most once.
+		// isFire makes sure one weapon fires, lowers the stored count and is logged, at most once.
 		if(isActive && !isFire) {
             source.PlayOneShot(shootSound);
             if(type != WEAPON_TYPE.Boomerang) {
@@ -84,6 +84,8 @@ public class Weapon_Controller : MonoBehaviour {
             int numOfWeapon = PlayerPrefs.GetInt("NUM_OF_WEAPON");
             numOfWeapon--;
             PlayerPrefs.SetInt("NUM_OF_WEAPON", numOfWeapon);
+            Flurry.Instance.LogEvent("Weapons used: ", new Dictionary<string, string>() { { "Weapon's name:", type.ToString()} } );
+            weaponPerOneMonster++;
         }
         if (MainGame.isShowTapToShoot)
         {
@@ -91,8 +93,6 @@ public class Weapon_Controller : MonoBehaviour {
             tapToShoot.SetActive(false);
             MainGame.isShowTapToShoot = false;
         }
-        Flurry.Instance.LogEvent("Weapons used: ", new Dictionary<string, string>() { { "Weapon's name:", type.ToString()} } );
-        weaponPerOneMonster++;
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
