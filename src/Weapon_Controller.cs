@@ -199,8 +199,8 @@ public class Weapon_Controller : MonoBehaviour {
             if(!isMonsterDie)
             {
                 Weapon_Spawn.canSpawn = true;
-                // Fork and WitchHand neither use up a weapon nor spawn the next one here.
-                if(type != WEAPON_TYPE.Fork && type != WEAPON_TYPE.WitchHand)
+                // A weapon that Weapon_Sticky lodged in a shield was counted there, not here.
+                if(isActive)
                 {
                     MainGame.numOfWeapon--;
                     popup.GetComponent<PopUpCtr>().SetPop();
@@ -218,11 +218,10 @@ public class Weapon_Controller : MonoBehaviour {
                     popup.GetComponent<PopUpCtr>().SetState(POPUP_STATE.DISAPPEAR);
                 }
             }
-            // isActive is cleared by Weapon_Sticky on shield contact, and that script then does
-            // the spawning itself.
+            // isActive is cleared by Weapon_Sticky when it sticks in a shield, and that script then
+            // does the spawning itself.
             if(isActive) {
-                if(type == WEAPON_TYPE.Fork || type == WEAPON_TYPE.WitchHand) {
-                } else if(!isMonsterDie && MainGame.numOfWeapon > 0) {
+                if(!isMonsterDie && MainGame.numOfWeapon > 0) {
                     Spaw();
                 }
             }

@@ -37,15 +37,15 @@ public class Weapon_Sticky : MonoBehaviour
         Debug.Log(coll.gameObject.name);
         if (coll.gameObject.tag == "defend" && isActive)
         {
-            // Cleared before the position check, so even a contact from above stops
-            // Weapon_Controller from shooting it or spawning for it.
-            weaponCtr.isActive = false;
             var objectHit = coll.gameObject;
             // It sticks only when below the shield's origin, i.e. when hitting from underneath.
             if(transform.position.y >= coll.gameObject.transform.position.y)
             {
                 return;
             }           
+            // Cleared only once it sticks: from here on this script, not Weapon_Controller, counts
+            // it and spawns the next one.
+            weaponCtr.isActive = false;
             objectHit.SendMessage("Hit");
             isActive = false;
             box.enabled = false;

@@ -23,6 +23,13 @@ public class RuleTests
 		Play.Click(scene, "PlayArea");
 		Play.Run(1.2f);
 		Assert.True(weapon.transform.parent == shield.transform && MainGame.numOfWeapon == left - 1 && Play.Ready != null);
+		Play.Shield(scene, 4, -2);
+		weapon = Play.Ready;
+		Play.Click(scene, "PlayArea");
+		weapon.transform.position = new Vector3(4, 0);
+		weapon.GetComponent<Rigidbody2D>().velocity = new Vector2(3, -5);
+		Play.Run(4);
+		Assert.True(weapon == null && MainGame.numOfWeapon == left - 2 && Play.Ready != null);
 		shield = Play.Shield(scene, 2, -2);
 		weapon = Play.Ready;
 		Play.Click(scene, "PlayArea");
