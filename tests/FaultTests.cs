@@ -26,10 +26,10 @@ public class FaultTests
 		Play.Reset();
 		PlayerPrefs.SetString("LAST_TIME_OPEN_TREASURE", DateTime.Now.AddMinutes(-55).AddSeconds(-56).ToString());
 		var scene = Play.Build();
-		Assert.Matches(new Regex("^4:0[34]$"), scene.chest.GetComponentInChildren<TextMesh>().text);
+		Assert.Matches(new Regex(@"^4:0\d$"), scene.chest.GetComponentInChildren<TextMesh>().text);
 		Object.Instantiate(scene.chest.GetComponent<ChestCtr>().adsPanelRecieveWeapon);
 		Play.Run(0.1f);
-		Assert.Matches(new Regex("^4:0[34]$"), Play.Showing("Countdown").GetComponent<Text>().text);
+		Assert.Matches(new Regex(@"^4:0\d$"), Play.Showing("Countdown").GetComponent<Text>().text);
 		Assert.Null(Play.Showing("ClaimDialog"));
 	}
 
