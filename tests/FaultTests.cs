@@ -1,4 +1,4 @@
-// Issue 4's slips in first-commit code, each failing before its mend. (The last weapon of a band is
+// Slips in first-commit code, each failing before its mend. (The last weapon of a band is
 // caught by JobTests.WeaponChoice_RankOneGivesEveryWeaponOfItsBandsAndNoneOfTheOthers.)
 using System;
 using Object = UnityEngine.Object;
