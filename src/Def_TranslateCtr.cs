@@ -79,8 +79,8 @@ public class Def_TranslateCtr : MonoBehaviour {
 	void Update(){
 		if (!defendCtr.isBroke && !defendCtr.isCaptured && !defendCtr.isFalling) {
 
-			Vector3 wordlPosBefore = (Camera.main.WorldToScreenPoint (transform.position));
-			Vector3 wordlPosAfter = (Camera.main.WorldToScreenPoint (transform.position));
+			Vector3 screenPosBefore = (Camera.main.WorldToScreenPoint (transform.position));
+			Vector3 screenPosAfter = (Camera.main.WorldToScreenPoint (transform.position));
 
 			if (orbitList.Count > 0) {
 				if (_nextMoveBy == 0) {
@@ -96,9 +96,9 @@ public class Def_TranslateCtr : MonoBehaviour {
 
 				transform.position += new Vector3 (speed_trans * Time.deltaTime, 0, 0);	
 
-				wordlPosAfter = (Camera.main.WorldToScreenPoint (transform.position));
+				screenPosAfter = (Camera.main.WorldToScreenPoint (transform.position));
 				// Distance is counted in screen pixels, so it adds up across bounces.
-				transDistance += System.Math.Abs (wordlPosAfter.x - wordlPosBefore.x);
+				transDistance += System.Math.Abs (screenPosAfter.x - screenPosBefore.x);
 				if (transDistance > _nextMoveBy) {
 					_nextMoveBy = 0;
 					transDistance = 0;
@@ -108,15 +108,15 @@ public class Def_TranslateCtr : MonoBehaviour {
 
 			}else{
 				transform.position += new Vector3 (speed_trans * Time.deltaTime, 0, 0);	
-				wordlPosAfter = (Camera.main.WorldToScreenPoint (transform.position));
+				screenPosAfter = (Camera.main.WorldToScreenPoint (transform.position));
 			}
 
 			// Abs forces motion back inward, so a piece still outside the band does not flip every
 			// frame.
-			if (wordlPosAfter.x < Screen.width*0.5 - distance) {
+			if (screenPosAfter.x < Screen.width*0.5 - distance) {
 				speed_trans = System.Math.Abs (speed_trans);
 			}
-			if (wordlPosAfter.x > Screen.width*0.5 + distance) {
+			if (screenPosAfter.x > Screen.width*0.5 + distance) {
 				speed_trans = -System.Math.Abs (speed_trans);
 			}
 

@@ -35,8 +35,8 @@ public class EnemyCtr : MonoBehaviour {
     /// </summary>
     public void SetTimeScaleAnim(float val)
     {
-		var hand = this.transform.FindChild("egg");
-        SkeletonAnimation anim = hand.GetComponent<SkeletonAnimation>();
+		var body = this.transform.FindChild("egg");
+        SkeletonAnimation anim = body.GetComponent<SkeletonAnimation>();
         anim.Update(1);
         anim.timeScale = val;
 
@@ -45,30 +45,30 @@ public class EnemyCtr : MonoBehaviour {
         var r_left_hand = this.transform.FindChild("r_left_hand");
         var l_right_hand = this.transform.FindChild("l_right_hand");
 
-        SkeletonAnimation anim1 = left_hand.GetComponent<SkeletonAnimation>();
-        SkeletonAnimation anim2 = right_hand.GetComponent<SkeletonAnimation>();
-        SkeletonAnimation anim3 = r_left_hand.GetComponent<SkeletonAnimation>();
-        SkeletonAnimation anim4 = l_right_hand.GetComponent<SkeletonAnimation>();
-        anim1.timeScale = val;
-        anim2.timeScale = val;
-        anim3.timeScale = val;
-        anim4.timeScale = val;
+        SkeletonAnimation leftHandAnim = left_hand.GetComponent<SkeletonAnimation>();
+        SkeletonAnimation rightHandAnim = right_hand.GetComponent<SkeletonAnimation>();
+        SkeletonAnimation secondLeftHandAnim = r_left_hand.GetComponent<SkeletonAnimation>();
+        SkeletonAnimation secondRightHandAnim = l_right_hand.GetComponent<SkeletonAnimation>();
+        leftHandAnim.timeScale = val;
+        rightHandAnim.timeScale = val;
+        secondLeftHandAnim.timeScale = val;
+        secondRightHandAnim.timeScale = val;
 
         var left_wing = this.transform.FindChild("left_wing");
         var right_wing = this.transform.FindChild("right_wing");
 
-        SkeletonAnimation anim5 = left_wing.GetComponent<SkeletonAnimation>();
-        SkeletonAnimation anim6 = right_wing.GetComponent<SkeletonAnimation>();
+        SkeletonAnimation leftWingAnim = left_wing.GetComponent<SkeletonAnimation>();
+        SkeletonAnimation rightWingAnim = right_wing.GetComponent<SkeletonAnimation>();
 
-        anim5.Update(2);
-        anim6.Update(2);
-        anim5.timeScale = val;
-        anim6.timeScale = val;
+        leftWingAnim.Update(2);
+        rightWingAnim.Update(2);
+        leftWingAnim.timeScale = val;
+        rightWingAnim.timeScale = val;
 
         var aura = this.transform.FindChild("aura");
 
-        SkeletonAnimation anim7 = aura.GetComponent<SkeletonAnimation>();
-        anim7.timeScale = val;
+        SkeletonAnimation auraAnim = aura.GetComponent<SkeletonAnimation>();
+        auraAnim.timeScale = val;
     }
 
     /// <summary>
@@ -129,8 +129,8 @@ public class EnemyCtr : MonoBehaviour {
         var skinData = currentLevel[1].Split('.');
         var leftHandSkin = currentLevel[8].Split(' ');
         var rightHandSkin = currentLevel[9].Split(' ');
-        var leftWingSkin = currentLevel[10];
-        var rightWingSkin = currentLevel[11];
+        var wingSkin = currentLevel[10];
+        var auraSkin = currentLevel[11];
         skinColor = currentLevel[15];
 
         var mainBody = this.transform.FindChild("egg");
@@ -144,26 +144,26 @@ public class EnemyCtr : MonoBehaviour {
         if (leftHandSkin[0].Length < 2)
         {
             Debug.Log(leftHandSkin[0]);
-            var firstRightHand = this.transform.FindChild("left_hand");
+            var firstLeftHand = this.transform.FindChild("left_hand");
             
-            var firstLeftHand = this.transform.FindChild("right_hand");
+            var firstRightHand = this.transform.FindChild("right_hand");
 
             var secondLeftHand = this.transform.FindChild("r_left_hand");
 
             var secondRightHand = this.transform.FindChild("l_right_hand");
 
-            SkeletonAnimation firstRightHandSkeleton = firstRightHand.GetComponent<SkeletonAnimation>();
             SkeletonAnimation firstLeftHandSkeleton = firstLeftHand.GetComponent<SkeletonAnimation>();
+            SkeletonAnimation firstRightHandSkeleton = firstRightHand.GetComponent<SkeletonAnimation>();
             SkeletonAnimation secondLeftHandSkeleton = secondLeftHand.GetComponent<SkeletonAnimation>();
             SkeletonAnimation secondRightHandSkeleton = secondRightHand.GetComponent<SkeletonAnimation>();
             // "L" uses the first left hand and hides the second; any other one-letter value uses
             // the second and hides the first.
             if (leftHandSkin[0] == "L")
             {
-                firstRightHand.gameObject.SetActive(true);
-                firstRightHandSkeleton.skeleton.SetSkin(leftHandSkin[1]);
-                firstRightHandSkeleton.skeleton.SetToSetupPose();
-                firstRightHandSkeleton.skeleton.SetSlotsToSetupPose();
+                firstLeftHand.gameObject.SetActive(true);
+                firstLeftHandSkeleton.skeleton.SetSkin(leftHandSkin[1]);
+                firstLeftHandSkeleton.skeleton.SetToSetupPose();
+                firstLeftHandSkeleton.skeleton.SetSlotsToSetupPose();
 
                 // second
                 secondLeftHand.gameObject.SetActive(false);
@@ -176,7 +176,7 @@ public class EnemyCtr : MonoBehaviour {
                 secondLeftHandSkeleton.skeleton.SetSlotsToSetupPose();
 
                 // first
-                firstRightHand.gameObject.SetActive(false);
+                firstLeftHand.gameObject.SetActive(false);
             }
             
             // is this enemy has right hand
@@ -184,10 +184,10 @@ public class EnemyCtr : MonoBehaviour {
             {
                 if (rightHandSkin[0] == "R")
                 {
-                    firstLeftHand.gameObject.SetActive(true);
-                    firstLeftHandSkeleton.skeleton.SetSkin(rightHandSkin[1]);
-                    firstLeftHandSkeleton.skeleton.SetToSetupPose();
-                    firstLeftHandSkeleton.skeleton.SetSlotsToSetupPose();
+                    firstRightHand.gameObject.SetActive(true);
+                    firstRightHandSkeleton.skeleton.SetSkin(rightHandSkin[1]);
+                    firstRightHandSkeleton.skeleton.SetToSetupPose();
+                    firstRightHandSkeleton.skeleton.SetSlotsToSetupPose();
 
                     // second
                     secondRightHand.gameObject.SetActive(false);
@@ -200,34 +200,34 @@ public class EnemyCtr : MonoBehaviour {
                     secondRightHandSkeleton.skeleton.SetSlotsToSetupPose();
 
                     // first
-                    firstLeftHand.gameObject.SetActive(false);
+                    firstRightHand.gameObject.SetActive(false);
                 }
             }
             else
             {
-                firstLeftHand.gameObject.SetActive(false);
+                firstRightHand.gameObject.SetActive(false);
                 secondRightHand.gameObject.SetActive(false);
             }
         }
         else
         {
-            var firstRightHand = this.transform.FindChild("left_hand");
+            var firstLeftHand = this.transform.FindChild("left_hand");
 
-            var firstLeftHand = this.transform.FindChild("right_hand");
+            var firstRightHand = this.transform.FindChild("right_hand");
             
             var secondLeftHand = this.transform.FindChild("r_left_hand");
 
             var secondRightHand = this.transform.FindChild("l_right_hand");
-            firstRightHand.gameObject.SetActive(false);
             firstLeftHand.gameObject.SetActive(false);
+            firstRightHand.gameObject.SetActive(false);
             secondRightHand.gameObject.SetActive(false);
             secondLeftHand.gameObject.SetActive(false);
         }
 
         // setup wing
-        if (leftWingSkin.Length < 2)
+        if (wingSkin.Length < 2)
         {
-            Debug.Log(leftWingSkin);
+            Debug.Log(wingSkin);
             var leftWing = this.transform.FindChild("left_wing");
             var rightWing = this.transform.FindChild("right_wing");
             leftWing.gameObject.SetActive(true);
@@ -236,28 +236,27 @@ public class EnemyCtr : MonoBehaviour {
             SkeletonAnimation leftWingSkel = leftWing.GetComponent<SkeletonAnimation>();
             SkeletonAnimation rightWingSkel = rightWing.GetComponent<SkeletonAnimation>();
 
-            // Both wings play the animation named after the left wing value; column 11 is used for
-            // the aura, not the right wing.
-            leftWingSkel.AnimationName = leftWingSkin;
-            rightWingSkel.AnimationName = leftWingSkin;
+            // Both wings play the animation named after the wing skin.
+            leftWingSkel.AnimationName = wingSkin;
+            rightWingSkel.AnimationName = wingSkin;
 
-            Vector3 eff = rightWing.transform.localScale;
+            Vector3 scale = rightWing.transform.localScale;
 
             // Skin "1" is split into separate "1-1" and "1-2" skins and is not mirrored; every
             // other skin is shared and mirrored with x scale -1.
-            if (leftWingSkin != "1")
+            if (wingSkin != "1")
             {
-                leftWingSkel.skeleton.SetSkin(leftWingSkin);
-                rightWingSkel.skeleton.SetSkin(leftWingSkin);
-                eff.x = -1;
-                rightWing.transform.localScale = eff;
+                leftWingSkel.skeleton.SetSkin(wingSkin);
+                rightWingSkel.skeleton.SetSkin(wingSkin);
+                scale.x = -1;
+                rightWing.transform.localScale = scale;
             }
             else
             {
                 leftWingSkel.skeleton.SetSkin("1-1");
                 rightWingSkel.skeleton.SetSkin("1-2");
-                eff.x = 1;
-                rightWing.transform.localScale = eff;
+                scale.x = 1;
+                rightWing.transform.localScale = scale;
             }
             
             leftWingSkel.skeleton.SetToSetupPose();
@@ -275,13 +274,13 @@ public class EnemyCtr : MonoBehaviour {
 
         // setup aura
 
-        if (rightWingSkin.Length < 2)
+        if (auraSkin.Length < 2)
         {
-            Debug.Log(rightWingSkin);
+            Debug.Log(auraSkin);
             var aura = this.transform.FindChild("aura");
             aura.gameObject.SetActive(true);
             SkeletonAnimation auraSkel = aura.GetComponent<SkeletonAnimation>();
-            auraSkel.skeleton.SetSkin(rightWingSkin);
+            auraSkel.skeleton.SetSkin(auraSkin);
         }
         else
         {
@@ -303,15 +302,15 @@ public class EnemyCtr : MonoBehaviour {
     }
 
     public void SetEnemyDie(){
-        var die = this.transform.FindChild("egg");
-        SkeletonAnimation a = die.GetComponent<SkeletonAnimation>();
-        a.AnimationName = "die 2";
+        var body = this.transform.FindChild("egg");
+        SkeletonAnimation anim = body.GetComponent<SkeletonAnimation>();
+        anim.AnimationName = "die 2";
     }
 
     public void SetEnemyNormal(){
-        var die = this.transform.FindChild("egg");
-        SkeletonAnimation a = die.GetComponent<SkeletonAnimation>();
-        a.AnimationName = "idle";
+        var body = this.transform.FindChild("egg");
+        SkeletonAnimation anim = body.GetComponent<SkeletonAnimation>();
+        anim.AnimationName = "idle";
         // The collider, off since the hit, is turned back on so the monster can be hit again
         // after the restart.
         GetComponent<Collider2D>().enabled = true;

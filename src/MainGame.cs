@@ -147,8 +147,8 @@ public class MainGame : MonoBehaviour {
             {
                 GameObject def = Instantiate(dicDefend[row3[1]]);                   // create defender
                 def.AddComponent<Def_TranslateCtr>();                       // Add translate controller
-                Def_TranslateCtr rCtr = def.GetComponent<Def_TranslateCtr>();  // Setup defender to fly in line 0
-                rCtr.SetNumbLine(0);
+                Def_TranslateCtr tCtr = def.GetComponent<Def_TranslateCtr>();  // Setup defender to fly in line 0
+                tCtr.SetNumbLine(0);
             }
         }
 
@@ -159,8 +159,8 @@ public class MainGame : MonoBehaviour {
             {
                 GameObject def = Instantiate(dicDefend[row4[1]]);                   // create defender
                 def.AddComponent<Def_TranslateCtr>();                       // Add translate controller
-                Def_TranslateCtr rCtr = def.GetComponent<Def_TranslateCtr>();  // Setup defender to fly in line 1
-                rCtr.SetNumbLine(1);
+                Def_TranslateCtr tCtr = def.GetComponent<Def_TranslateCtr>();  // Setup defender to fly in line 1
+                tCtr.SetNumbLine(1);
             }
         }
 
@@ -171,8 +171,8 @@ public class MainGame : MonoBehaviour {
             {
                 GameObject def = Instantiate(dicDefend[row5[1]]);                   // create defender
                 def.AddComponent<Def_TranslateCtr>();                       // Add translate controller
-                Def_TranslateCtr rCtr = def.GetComponent<Def_TranslateCtr>();  // Setup defender to fly in line 2
-                rCtr.SetNumbLine(2);
+                Def_TranslateCtr tCtr = def.GetComponent<Def_TranslateCtr>();  // Setup defender to fly in line 2
+                tCtr.SetNumbLine(2);
             }
         }
     }

@@ -107,8 +107,8 @@ public class Weapon_Controller : MonoBehaviour {
                 other.gameObject.SendMessage("Hit", true);
                 this.transform.gameObject.AddComponent<BoneFollower>();
                 BoneFollower boneFollower = GetComponent<BoneFollower>();
-                Transform neck = other.transform.FindChild("egg");
-                boneFollower.skeletonRenderer = neck.GetComponent<SkeletonAnimation>();
+                Transform body = other.transform.FindChild("egg");
+                boneFollower.skeletonRenderer = body.GetComponent<SkeletonAnimation>();
                 boneFollower.boneName = "weapon";
             } else
             {
@@ -168,7 +168,6 @@ public class Weapon_Controller : MonoBehaviour {
                 GetComponent<Collider2D>().enabled = false;
             }
         }
-        transform.localScale = transform.localScale;
         if (hasEffect)
         {
             fire.transform.localRotation = Quaternion.Euler(0, 0, 0);
