@@ -46,7 +46,7 @@ public class AdsPanel_BtnOk : MonoBehaviour {
 			Analytics.Flurry.Instance.LogEvent("Videos Ads Reward: ", new System.Collections.Generic.Dictionary<string, string>(){ { "Videos Ads Reward:", "1+" } });
 			
 		}else{
-            GameObject go2 = (GameObject)GameObject.Instantiate(adsPanelNoAdsAvailable);
+            GameObject go2 = GameObject.Instantiate(adsPanelNoAdsAvailable);
             // Tagged "dialog" so the chest's tap handler can destroy it before opening another.
             go2.tag = "dialog";
 		}

@@ -8,9 +8,9 @@ public static class CRSpline {
         // Needs at least 4 points; 6 points give 3 sections.
         int numSections = pts.Length - 3;
         // Clamped so t=1 stays in the last section and does not read past the array.
-        int currPt = Mathf.Min(Mathf.FloorToInt(t * (float)numSections), numSections - 1);
+        int currPt = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
         // Local parameter inside the section; with 3 sections t=0.5 gives section 1, u=0.5.
-        float u = t * (float)numSections - (float)currPt;
+        float u = t * numSections - currPt;
         Vector3 a = pts[currPt];
         Vector3 b = pts[currPt + 1];
         Vector3 c = pts[currPt + 2];
@@ -91,8 +91,8 @@ public static class CRSpline {
     /// </summary>
     public static Vector3 Velocity(Vector3[] pts, float t) {
         int numSections = pts.Length - 3;
-        int currPt = Mathf.Min(Mathf.FloorToInt(t * (float)numSections), numSections - 1);
-        float u = t * (float)numSections - (float)currPt;
+        int currPt = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
+        float u = t * numSections - currPt;
         Vector3 a = pts[currPt];
         Vector3 b = pts[currPt + 1];
         Vector3 c = pts[currPt + 2];

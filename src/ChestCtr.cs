@@ -157,7 +157,7 @@ public class ChestCtr : MonoBehaviour {
 			// canTap blocks a second dialog until Reset runs.
 			if(canTap){
                 audio.PlayOneShot(buttonSound);
-                GameObject go = (GameObject)GameObject.Instantiate(adsPanelRecieveWeapon);
+                GameObject go = GameObject.Instantiate(adsPanelRecieveWeapon);
 				go.tag = "dialog";
 				canTap = false;
 

@@ -19,13 +19,13 @@ public class Special_Button1Click : OnClick {
 	void Start () {
 		mainGame = Camera.main.GetComponent<MainGame>();
 		Transform tr = transform.FindChild("Text");
-		renderer = tr.gameObject.GetComponent<SpriteRenderer>() as SpriteRenderer;
+		renderer = tr.gameObject.GetComponent<SpriteRenderer>();
 
 		// spriteTexts and listModes are matched by index; listModes needs at least as many
 		// entries.
-		int temp = Random.Range(0, spriteTexts.Length);
-		renderer.sprite = spriteTexts[temp];
-		mode = listModes[temp];
+		int index = Random.Range(0, spriteTexts.Length);
+		renderer.sprite = spriteTexts[index];
+		mode = listModes[index];
 
 	}
 	

@@ -16,7 +16,7 @@ public class StoryClick : OnClick {
 
 	// Use this for initialization
 	void Start () {
-		renderer = GetComponent<SpriteRenderer>() as SpriteRenderer;
+		renderer = GetComponent<SpriteRenderer>();
 		renderer.enabled = false;
 		poster.SetActive(false);
 	}

@@ -12,7 +12,7 @@ public class StoryCtr : MonoBehaviour {
     void Start () {
         // Stretches the width relative to a 3:4 layout; on a 9:16 screen the ratio is 0.5625,
         // giving an x scale of 0.75.
-        currentRatio = (float)Screen.width/ (float)Screen.height;
+        currentRatio = (float)Screen.width/ Screen.height;
         defaultRatio = 0.75f;
         Debug.Log(currentRatio);
         Debug.Log(defaultRatio);

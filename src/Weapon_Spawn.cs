@@ -119,7 +119,7 @@ public class Weapon_Spawn : MonoBehaviour {
         int numOfWeapon = PlayerPrefs.GetInt("NUM_OF_WEAPON");
         // MODE is "NORMAL" for rank-based picks; otherwise it is a '-'-separated list of weapon
         // names chosen uniformly.
-        string[] sceneList = PlayerPrefs.GetString("MODE").Split('-');
+        string[] modeList = PlayerPrefs.GetString("MODE").Split('-');
         Debug.Log("WEAPON SPAWN~~~~~~~~~~~~~~~~~~~~~~");
         if (canSpawn)
         {
@@ -129,15 +129,15 @@ public class Weapon_Spawn : MonoBehaviour {
                 // the counter.
                 if (EscapeScreenCtr.loseCounter >= 3)
                 {
-                    _weaponReadyToShoot = GameObject.Instantiate(dicWeapon["Gold"]) as GameObject;
+                    _weaponReadyToShoot = GameObject.Instantiate(dicWeapon["Gold"]);
                 }
-                else if (sceneList[0] == "NORMAL")
+                else if (modeList[0] == "NORMAL")
                 {
-                    _weaponReadyToShoot = GameObject.Instantiate(dicWeapon[GetWeaponRandomByRank(MainGame.rank)]) as GameObject;
+                    _weaponReadyToShoot = GameObject.Instantiate(dicWeapon[GetWeaponRandomByRank(MainGame.rank)]);
                 }
                 else
                 {
-                    _weaponReadyToShoot = GameObject.Instantiate(dicWeapon[sceneList[Random.Range(0, sceneList.Length)]]) as GameObject;
+                    _weaponReadyToShoot = GameObject.Instantiate(dicWeapon[modeList[Random.Range(0, modeList.Length)]]);
                 }
                 
             }
@@ -160,20 +160,20 @@ public class Weapon_Spawn : MonoBehaviour {
                     if (num_of_reload_weapon >= 2)
                     {
                         // This popup for rating
-                        GameObject toOpenRate = Instantiate(this.rateToReceiveWeapon) as GameObject;
+                        GameObject toOpenRate = Instantiate(this.rateToReceiveWeapon);
                         toOpenRate.tag = "dialog";
                     }
                     else
                     {
                         // This popup shows the reward video
-                        GameObject toReviveScreen = Instantiate(this.adsPanelRewardVideo) as GameObject;
+                        GameObject toReviveScreen = Instantiate(this.adsPanelRewardVideo);
                         toReviveScreen.tag = "dialog";
                     }
                     PlayerPrefs.SetInt("WEAPON_RESET_ZERO", num_of_reload_weapon);
                 }
                 else
                 {
-                    GameObject toReviveScreen = Instantiate(this.adsPanelRewardVideo) as GameObject;
+                    GameObject toReviveScreen = Instantiate(this.adsPanelRewardVideo);
                     toReviveScreen.tag = "dialog";
                 }
             }
@@ -191,7 +191,7 @@ public class Weapon_Spawn : MonoBehaviour {
                 Destroy(dialogListDestroyed[i]);
             }
             Debug.Log("You don't have any weapon");
-            GameObject toReviveScreen = Instantiate(this.adsPanelRewardVideo) as GameObject;
+            GameObject toReviveScreen = Instantiate(this.adsPanelRewardVideo);
             toReviveScreen.tag = "dialog";
         }
         if(this._weaponReadyToShoot) {
